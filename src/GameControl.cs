@@ -8,7 +8,7 @@ public class GameControl : MonoBehaviour {
 		// tutorial closes, and out of LOST only once the ball and player animations have finished.
 		switch (state) {
 		case PlayState.PLAYSTATE_WAITING_TO_START:
-			if (AfterMenu.getAction() == AfterAction.ACTION_NEW_GAME) {
+			if (MainMenu.getAction() == MenuActions.START_GAME) {
 				Score.reset();
 				PlayerMovement.readyToStart();
 				BallMovement.readyToStart();

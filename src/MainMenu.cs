@@ -97,7 +97,7 @@ public class MainMenu : MonoBehaviour {
 				if(btnBuy.hasBeenClicked()) {
 					loadingBuy = true;
 					
-					UnibilScript.buy();
+					BuyAlert.showAlert();
 				}
 				if(btnMore.hasBeenClicked()) {
 					Ads.moreApps();

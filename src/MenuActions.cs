@@ -1,0 +1,5 @@
+public enum MenuActions {
+	NONE,
+	START_GAME,
+	BACK_TO_MAIN_MENU
+}
