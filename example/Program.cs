@@ -14,14 +14,13 @@ public static class Program {
 		Scenes.Start();
 		string line;
 		while (!Application.isQuitting && (line = Console.ReadLine()) != null) {
-			if (Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)))
-				Console.WriteLine(Screen());
-			else
-				Console.WriteLine(USAGE);
+			Console.WriteLine(Run(line) ? Screen() : USAGE);
 		}
 	}
 
-	static bool Run(string[] words) {
+	/// <summary>Plays one command; false when the line can't be read.</summary>
+	public static bool Run(string line) {
+		var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		var n = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : float.NaN).ToArray();
 		if (n.Any(float.IsNaN)) return false;
 		switch (words.FirstOrDefault() + "/" + n.Length) {

@@ -26,20 +26,13 @@ public static class Scenes {
 	}
 
 	static void BuildMain() {
-		// Buttons come first, so their Start (which loads the button sheet) runs before MainMenu's.
+		// Buttons come first, so their Start (which loads the button sheet) runs before MainMenu's;
+		// the runner and the ball update before Score.
 		for (int i = 0; i < buttons.Length; i++) {
 			var b = Make(buttons[i], typeof(SpriteRenderer), typeof(Collider2D), typeof(buttonScript));
 			b.transform.position = new Vector3(20 + 3 * i, 20, 0);
 			b.GetComponent<Collider2D>().size = new Vector2(2, 0.6f);
 		}
-		foreach (var t in new[] { typeof(GameMaster), typeof(GameControl), typeof(Music), typeof(SFX), typeof(Ads),
-				typeof(UnibilScript), typeof(Background), typeof(MainMenu), typeof(AfterMenu), typeof(Score), typeof(BallAlert) })
-			Make(t.Name, t);
-		Make("BuyAlert", typeof(SpriteRenderer), typeof(BuyAlert));
-		Make("Tutorial", typeof(Tutorial));
-		Make("MainMenu_Init", typeof(MainMenu_Init));
-		Make("Logo", typeof(SpriteRenderer), typeof(bgLogoMovement));
-
 		// The runner stands on its position: a box of PlayerMovement's WIDTH by HEIGHT above it.
 		var runner = Body("Miguelinho", typeof(PlayerMovement), 0.8f, 1.4f);
 		runner.tag = "Player";
@@ -53,6 +46,13 @@ public static class Scenes {
 			bird.tag = "Bird";
 			bird.GetComponent<Bird>().type = type;
 		}
+		foreach (var t in new[] { typeof(GameMaster), typeof(GameControl), typeof(Music), typeof(SFX), typeof(Ads),
+				typeof(UnibilScript), typeof(Background), typeof(MainMenu), typeof(AfterMenu), typeof(Score), typeof(BallAlert) })
+			Make(t.Name, t);
+		Make("BuyAlert", typeof(SpriteRenderer), typeof(BuyAlert));
+		Make("Tutorial", typeof(Tutorial));
+		Make("MainMenu_Init", typeof(MainMenu_Init));
+		Make("Logo", typeof(SpriteRenderer), typeof(bgLogoMovement));
 
 		foreach (var name in new[] { "Title", "alertMsg", "Cell", "High", "Medal1", "Medal2", "Medal3", "Hand",
 				"TextTut1", "TextTut2", "bigMedal1", "bigMedal2", "bigMedal3" }

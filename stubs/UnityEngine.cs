@@ -284,7 +284,7 @@ namespace UnityEngine {
 
 	/// <summary>Whatever the host registered under a name: prefabs kept out of the scene, sprite sheets, clips.</summary>
 	public static class Resources {
-		static readonly Dictionary<string, Object[]> items = new Dictionary<string, Object[]>();
+		static Dictionary<string, Object[]> items = new Dictionary<string, Object[]>();
 
 		public static void Add(string name, params Object[] assets) { items[name] = assets; }
 
@@ -348,13 +348,13 @@ namespace UnityEngine {
 	/// then sends triggers and OnGUI, and last removes destroyed objects and loads a requested scene.
 	/// </summary>
 	public static class Engine {
-		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-		internal static readonly List<GameObject> doomed = new List<GameObject>();
+		internal static List<GameObject> objects = new List<GameObject>();
+		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		internal static List<GameObject> doomed = new List<GameObject>();
 		internal static string levelToLoad;
-		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 		static Collider2D pressed, hovered;
 		static bool mouseDown;
 		static KeyCode keyToRelease;
