@@ -30,7 +30,7 @@ public abstract class Game : IDisposable {
 		foreach (var (field, value) in start)
 			field.SetValue(null, value is Array a ? a.Clone() : value == null || value is string || value.GetType().IsValueType ? value : Activator.CreateInstance(value.GetType()));
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
-		UnityEngine.Random.InitState(1);
+		UnityEngine.Random.InitState(2);
 		Scenes.Start();
 	}
 

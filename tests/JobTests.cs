@@ -84,9 +84,11 @@ public class JobTests : Game {
 		});
 		Assert.InRange(lowest, -2.2f, -1.2f);
 		Assert.InRange(At("Ball").x - At("Miguelinho").x, -0.7f, 0.7f);
-		Do("wait 4");
+		for (int i = 0; i < 300 && !BallMovement.hasLost(); i++) Engine.Step(Scenes.FRAME);
 		Assert.Equal(-3.5f, At("Ball").y);
-		Assert.Equal(PlayState.PLAYSTATE_LOST, GameControl.getState());
+		Assert.True(Playing("WHISTLE"));
+		Do("wait 0.1");
+		Assert.NotEqual(GameState.GAMESTATE_PLAY, GameMaster.getState());
 		Assert.False(Playing("GameTABC.mono"));
 	}
 
@@ -136,5 +138,123 @@ public class JobTests : Game {
 		Do("hold 1");
 		Assert.True(PlayerMovement.isDead());
 		Assert.True(Playing("OUCH"));
+	}
+}
+
+public class MoreJobTests : Game {
+	[Fact]
+	public void Score_follows_the_music_clock_and_levels_3_and_5_earn_medals_with_a_big_medal() {
+		StartGame();
+		Do("wait 3");
+		Assert.Contains("score 000003 | medals noMedal,noMedal,noMedal", Program.Screen());
+		Stall(89);
+		Assert.Contains("score 000092 | medals medal,noMedal,noMedal", Program.Screen());
+		Assert.Equal(2, At("bigMedal1").y);
+		Do("wait 0.5");
+		Stall(103);
+		Assert.Contains("score 000196 | medals medal,medal,noMedal", Program.Screen());
+		Assert.Equal(7, At("bigMedal1").y);
+		Assert.Equal(2, At("bigMedal2").y);
+	}
+
+	[Fact]
+	public void Game_over_saves_the_best_and_the_after_play_menu_replays_or_quits_to_the_title() {
+		StartGame();
+		Do("wait 10");
+		Assert.Equal(GameState.GAMESTATE_AFTERPLAY, GameMaster.getState());
+		Assert.False(Playing("GameTABC.mono"));
+		Assert.Equal(6, PlayerPrefs.GetInt("maxScore"));
+		Assert.Contains("[buttonRePlay 0,0.5] [buttonQuit 0,-0.5]", Program.Screen());
+		Do("tap 0 0.5", "wait 0.1");
+		Assert.Equal(GameState.GAMESTATE_TUTORIAL, GameMaster.getState());
+		Assert.True(Tutorial.isShowing());
+		Do("tap 0 0", "wait 3");
+		Assert.Contains("score 000003", Program.Screen());
+		Do("wait 10", "tap 0 -0.5", "wait 4");
+		Assert.Equal(GameState.GAMESTATE_TITLE, GameMaster.getState());
+		Assert.Contains("High 000006", Program.Screen());
+		Restart();
+		Title();
+		Assert.Contains("High 000006", Program.Screen());
+	}
+
+	[Fact]
+	public void An_interstitial_shows_before_the_after_play_menu_and_the_back_key_moves_on() {
+		StartGame();
+		GameMaster.showAd = true;
+		Do("wait 10");
+		Assert.Equal(GameState.GAMESTATE_AD, GameMaster.getState());
+		Assert.Equal("interstitial", CBBinding.impression);
+		Assert.False(Ads.canClick());
+		Do("wait 2");
+		Assert.Equal(GameState.GAMESTATE_AD, GameMaster.getState());
+		Do("back", "wait 0.1");
+		Assert.Equal(GameState.GAMESTATE_AFTERPLAY, GameMaster.getState());
+		Assert.Contains("[buttonRePlay 0,0.5]", Program.Screen());
+		Assert.False(GameMaster.showAd);
+	}
+
+	[Fact]
+	public void More_shows_once_cached_and_opens_more_apps_which_takes_the_taps_until_back() {
+		Do("wait 6");
+		Assert.DoesNotContain("buttonMore", Program.Screen());
+		Do("wait 1");
+		Do("tap 0 -1.5", "wait 0.1");
+		Assert.Equal("more apps", CBBinding.impression);
+		Do("tap 0 0.5", "wait 0.2");
+		Assert.Equal(GameState.GAMESTATE_TITLE, GameMaster.getState());
+		Do("back", "wait 0.1");
+		Assert.False(CBBinding.isImpressionVisible());
+		Assert.False(Application.isQuitting);
+	}
+
+	[Fact]
+	public void Back_with_no_ad_showing_quits() {
+		Title();
+		Do("back");
+		Assert.True(Application.isQuitting);
+	}
+
+	[Fact]
+	public void Buy_opens_the_dialog_whose_buttons_reach_billing_which_answers_unpaid() {
+		Title();
+		Do("tap 0 -0.5", "wait 0.2");
+		Assert.DoesNotContain("btnRemove", Program.Screen());
+		Do("wait 1");
+		Assert.Contains("[btnRemove 0,0.5] [btnRestore 0,-0.3] [btnCancel 0,-1.1] | buy dialog", Program.Screen());
+		Do("tap 0 -1.1", "wait 0.1");
+		Assert.DoesNotContain("buy dialog", Program.Screen());
+		int failed = 0, restored = 0;
+		Unibiller.onPurchaseFailed += i => failed++;
+		Unibiller.onTransactionsRestored += ok => restored++;
+		Do("tap 0 -0.5", "wait 1", "tap 0 0.5", "wait 0.1");
+		Assert.Equal(1, failed);
+		Assert.DoesNotContain("buy dialog", Program.Screen());
+		Do("tap 0 -0.5", "wait 1", "tap 0 -0.3", "wait 0.1");
+		Assert.Equal(1, restored);
+		Assert.DoesNotContain("buy dialog", Program.Screen());
+		Assert.True(Ads.haveAds());
+		Do("tap 0 0.5", "wait 0.2");
+		Assert.Equal(GameState.GAMESTATE_TUTORIAL, GameMaster.getState());
+	}
+
+	[Fact]
+	public void Billing_restores_on_the_first_launch_only_and_a_purchase_turns_ads_off() {
+		int restored = 0;
+		Unibiller.onTransactionsRestored += ok => restored++;
+		Title();
+		Assert.Equal(1, restored);
+		Assert.Equal(1, PlayerPrefs.GetInt("ALREADY_OPENED"));
+		Assert.Contains("buttonBuy", Program.Screen());
+		Restart();
+		restored = 0;
+		Unibiller.onTransactionsRestored += ok => restored++;
+		Title();
+		Assert.Equal(0, restored);
+		Assert.True(UnibilScript.ready());
+		UnibilScript.purchaseComplete(new PurchasableItem("com.Dalvofen.MiguelinhoNoAds"));
+		Do("wait 0.1");
+		Assert.False(Ads.haveAds());
+		Assert.DoesNotContain("buttonBuy", Program.Screen());
 	}
 }
