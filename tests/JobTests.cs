@@ -129,7 +129,7 @@ public class JobTests : Game {
 	}
 
 	[Fact]
-	public void Crab_from_level_6_walks_in_and_kills_on_touch_and_jumps_when_the_rock_passes() {
+	public void Crab_from_level_6_walks_in_and_kills_on_touch() {
 		StartGame();
 		Do("wait 2");
 		Stall(198);
