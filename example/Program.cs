@@ -75,7 +75,7 @@ public static class Program {
 		return string.Join(" | ", parts.Where(p => p != ""));
 	}
 
-	static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
+	public static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
 
 	static Sprite Sprite(string name) { return GameObject.Find(name).GetComponent<SpriteRenderer>().sprite; }
 

@@ -80,7 +80,7 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return this; } }
 
 		public static GameObject Find(string name) {
-			return Engine.objects.FirstOrDefault(o => o.name == name && !o.destroyed);
+			return Engine.objects.FirstOrDefault(o => o.name == name);
 		}
 
 		public Component GetComponent(Type type) {
@@ -355,7 +355,7 @@ namespace UnityEngine {
 		/// <summary>The pointer, in world units.</summary>
 		public static Vector2 pointer;
 
-		public static IEnumerable<GameObject> sceneObjects { get { return objects.Where(o => !o.destroyed); } }
+		public static IEnumerable<GameObject> sceneObjects { get { return objects; } }
 
 		public static void AddScene(string name, Action build) { scenes[name] = build; }
 

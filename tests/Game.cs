@@ -72,9 +72,7 @@ public abstract class Game : IDisposable {
 		Engine.SetMouseButton(false);
 	}
 
-	protected static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
-
-	protected static string Sprite(string name) { return GameObject.Find(name).GetComponent<SpriteRenderer>().sprite?.name; }
+	protected static Vector3 At(string name) { return Program.At(name); }
 
 	protected static bool Playing(string clip) {
 		return Engine.FindAll<AudioSource>().Any(s => s.isPlaying && s.clip.name == clip);
