@@ -252,7 +252,7 @@ public class MoreJobTests : Game {
 		Title();
 		Assert.Equal(0, restored);
 		Assert.True(UnibilScript.ready());
-		UnibilScript.purchaseComplete(new PurchasableItem("com.Dalvofen.MiguelinhoNoAds"));
+		UnibilScript.purchaseComplete(null);
 		Do("wait 0.1");
 		Assert.False(Ads.haveAds());
 		Assert.DoesNotContain("buttonBuy", Program.Screen());
