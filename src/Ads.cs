@@ -20,6 +20,9 @@ public class Ads : MonoBehaviour {
 	static float timer;
 	static float timer2;
 
+	// Whether OnEnable opened the ad session, so OnDisable closes it even after ads are removed.
+	bool sessionOpen;
+
     public static string message = "";
 
 	public static bool haveAds()
@@ -34,7 +37,7 @@ public class Ads : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(UnibilScript.started())
+		if(adsEnabled && UnibilScript.started())
 		{
 				
 				// Tries again every 5 seconds while nothing is cached or pending; the failure
@@ -93,13 +96,15 @@ public class Ads : MonoBehaviour {
 			//MoreApps
 			Chartboost.CBManager.didFailToLoadMoreAppsEvent += didFailToLoadMoreAppsEvent;
 			Chartboost.CBManager.didCacheMoreAppsEvent += didCacheMoreAppsEvent;
+			sessionOpen=true;
 		}
 	}
 	
     void OnDisable()
     {
-	if(adsEnabled)
+	if(sessionOpen)
 	{
+		sessionOpen=false;
 	//Inter
 			Chartboost.CBManager.didFailToLoadInterstitialEvent -= didFailToLoadInterstitialEvent;
 			Chartboost.CBManager.didDismissInterstitialEvent -= didDismissInterstitialEvent;

@@ -171,6 +171,9 @@ public class PlayerMovement : MonoBehaviour {
 								speed.y=JUMP_SPEED;
 								
 								animator.SetInteger("state",3);
+							}else{
+								// A press and release in the air adds nothing to the next jump.
+								holdTime=0.0f;
 							}
 						}
 					}//!dead
@@ -339,6 +342,8 @@ public class PlayerMovement : MonoBehaviour {
 	{
 		position=new Vector3(START_X,MIN_Y,0.0f);
 		startAnimation=true;
+		// A hold cut short by the last round's end is not carried into this one.
+		holdTime=0.0f;
 	}
 
 	public static void Die(string s)

@@ -10,6 +10,7 @@ public class buttonScript : MonoBehaviour {
 	private bool visible = false;
 	private bool clicked = false;
 	private bool fingerDown = false;
+	private bool draggedOn = false;
 	private Vector3 hiddenPosition;
 	private Vector3 visiblePosition;
 	
@@ -64,11 +65,12 @@ public class buttonScript : MonoBehaviour {
 	
 	/// <summary>
 	/// Dragging onto the button with the mouse already held shifts it down 0.03, matching a press.
-	/// OnMouseExit undoes the shift.
+	/// OnMouseExit undoes the shift, or the release does when it comes over the button.
 	/// </summary>
 	void OnMouseEnter() {
 		if(fingerDown) {
 			visiblePosition.y -= goDownPixels;
+			draggedOn = true;
 		}
 		if(switchy)
 			sr.sprite = btnDown;
@@ -76,6 +78,7 @@ public class buttonScript : MonoBehaviour {
 	void OnMouseExit() {
 		if(fingerDown) {
 			visiblePosition.y += goDownPixels;
+			draggedOn = false;
 		}
 		if(switchy)
 			sr.sprite = btnUp;
@@ -94,6 +97,7 @@ public class buttonScript : MonoBehaviour {
 	void OnMouseUpAsButton() {
 		clicked = true;
 		visiblePosition.y += goDownPixels;
+		draggedOn = false;
 		if(switchy)
 			sr.sprite = btnUp;
 	}
@@ -106,6 +110,13 @@ public class buttonScript : MonoBehaviour {
 		}
 		if(Input.GetMouseButtonUp(0)) {
 			fingerDown = false;
+			// A press begun elsewhere gets no OnMouseUpAsButton here, so its shift is undone now.
+			if(draggedOn) {
+				draggedOn = false;
+				visiblePosition.y += goDownPixels;
+				if(switchy)
+					sr.sprite = btnUp;
+			}
 		}
 		if(visible) {
 			transform.position = visiblePosition;

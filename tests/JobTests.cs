@@ -39,6 +39,16 @@ public class JobTests : Game {
 	[Fact]
 	public void Play_opens_the_tutorial_and_a_tap_starts_the_game_with_the_ball_alert_until_the_ball_arcs_in() {
 		Title();
+		// A press begun beside Play and let go over it is no click, and leaves Play where it stood.
+		Engine.pointer = new Vector2(3, 3);
+		Engine.SetMouseButton(true);
+		Do("wait 0.1");
+		Engine.pointer = new Vector2(0, 0.5f);
+		Do("wait 0.1");
+		Engine.SetMouseButton(false);
+		Do("wait 0.1");
+		Assert.Equal(GameState.GAMESTATE_TITLE, GameMaster.getState());
+		Assert.Equal(0.5f, At("buttonPlay").y, 3);
 		Do("tap 0 0.5", "wait 1");
 		Assert.Equal(GameState.GAMESTATE_TUTORIAL, GameMaster.getState());
 		Assert.Equal(2, At("Tutorial").y);

@@ -104,6 +104,13 @@ public class RuleTests : Game {
 		Assert.True(longHold > shortHold + 0.1f);
 		Assert.InRange(edge, 0.2f, 0.45f);
 		Assert.InRange(shortHold, 0.6f, 1.2f);
+		// A press and release in the air adds nothing to the next jump.
+		Do("wait 1", "hold 0.1", "hold 0.3", "wait 1");
+		Assert.Equal(edge, Jump(1f / 60), 2);
+		// Nor does a hold cut short by the end of the last round.
+		Do("hold 10", "wait 5", "tap 0 0.5", "wait 1", "tap 0 0", "wait 2");
+		Assert.Equal(GameState.GAMESTATE_PLAY, GameMaster.getState());
+		Assert.Equal(edge, Jump(1f / 60), 2);
 	}
 
 	[Fact]
