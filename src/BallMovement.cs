@@ -45,8 +45,8 @@ public class BallMovement : MonoBehaviour {
 	public void reset() {
 		lost = false;
 		position = new Vector3(-9,SAND_Y,-1);
-		speed = new Vector3(GRAVITY,0,0);
-		gravity = new Vector3(0,-10,0);
+		speed = new Vector3(10,0,0);
+		gravity = new Vector3(0,-GRAVITY,0);
 		startAnimation = false;
 		ballAnimator.SetInteger("state", 10);
 		transform.position = position;
@@ -55,8 +55,8 @@ public class BallMovement : MonoBehaviour {
 	public static void resetToMenu() {
 		lost = false;
 		position = new Vector3(-9,SAND_Y,-1);
-		speed = new Vector3(GRAVITY,0,0);
-		gravity = new Vector3(0,-10,0);
+		speed = new Vector3(10,0,0);
+		gravity = new Vector3(0,-GRAVITY,0);
 		ballAnimator.SetInteger("state", 10);
 	}
 
@@ -106,7 +106,7 @@ public class BallMovement : MonoBehaviour {
 			// On the title, the ball is pushed in the direction the player runs, and the sprite is
 			// flipped to match.
 			if (PlayerMovement.goingRight()) {
-				speed = new Vector3(GRAVITY,0,0);
+				speed = new Vector3(10,0,0);
 				transform.localScale = new Vector3(1,1,1);
 			}
 			else {
