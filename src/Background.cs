@@ -113,7 +113,7 @@ public class Background : MonoBehaviour {
 
 		g = (GameObject)Instantiate(Resources.Load("bgShip2"));
 		d = (bgDieMovement)g.GetComponent(typeof (bgDieMovement));
-		d.init(SOMBRILLA_SPEED, -1.5f, 5f, -10f, BARCO_SPEED, "BARCO", 7);
+		d.init(10f, -1.5f, 5f, -10f, BARCO_SPEED, "BARCO", 7);
 		elements[7] = g;
 
 		g = (GameObject)Instantiate(Resources.Load("bgCloud1"));
@@ -151,7 +151,7 @@ public class Background : MonoBehaviour {
 		Destroy(elements[n]);
 
 		if (c == "MORRO") {
-			int from1to7;
+			int from1to8;
 			// Below level 4 the special first morro is reset, so it shows again once level 4 is
 			// reached.
 			if (Music.getLevel() < 4) {
@@ -162,27 +162,27 @@ public class Background : MonoBehaviour {
 			}
 			if (readyforMorro1 == true && hasShownMorro1 == false) {
 				hasShownMorro1 = true;
-				from1to7 = 1;
+				from1to8 = 1;
 			} else {
 				// Convert.ToInt32 rounds, so 3 + [0,1]*5 gives 3 to 8, with 3 and 8 half as likely
 				// as the rest.
-				from1to7 = System.Convert.ToInt32(3 + UnityEngine.Random.value * (5));
-				if (from1to7 == lastMorro) {
+				from1to8 = System.Convert.ToInt32(3 + UnityEngine.Random.value * (5));
+				if (from1to8 == lastMorro) {
 					// Avoids repeating the last morro; 8 wraps to 3. Morro 1 is never picked at
 					// random.
-					from1to7 = lastMorro + 1;
-					if (from1to7 == 9) from1to7 = 3;
+					from1to8 = lastMorro + 1;
+					if (from1to8 == 9) from1to8 = 3;
 				}
 			}
 			
 
-			GameObject m = (GameObject)Instantiate(Resources.Load("bgMorro"+System.Convert.ToString(from1to7)));
+			GameObject m = (GameObject)Instantiate(Resources.Load("bgMorro"+System.Convert.ToString(from1to8)));
 			bgDieMovement d = (bgDieMovement)m.GetComponent(typeof (bgDieMovement));
 			// The start and end X depend on which morro is used, because the sprites have
 			// different widths.
-			d.init((MorroStartX[from1to7] + (UnityEngine.Random.value * (5))), -1.55f, 7f, MorroMinX[from1to7], MORRO_SPEED, c, n);	
+			d.init((MorroStartX[from1to8] + (UnityEngine.Random.value * (5))), -1.55f, 7f, MorroMinX[from1to8], MORRO_SPEED, c, n);	
 			elements[n] = m;	
-			lastMorro = from1to7;
+			lastMorro = from1to8;
 		}
 		if (c == "SOMBRILLA") {
 			// Gives 1 to 9, so a matching bgSombrilla prefab must exist for each.
@@ -206,8 +206,8 @@ public class Background : MonoBehaviour {
 			}
 			GameObject b = (GameObject)Instantiate(Resources.Load("bgShip"+System.Convert.ToString(from1to4)));
 			bgDieMovement d = (bgDieMovement)b.GetComponent(typeof (bgDieMovement));
-			// SOMBRILLA_SPEED (10) is used here as a start X, so ships spawn between X 10 and 15.
-			d.init((SOMBRILLA_SPEED+UnityEngine.Random.value * (5)), -1.5f, 5f, -10f, BARCO_SPEED, c, n);		
+			// Ships spawn between X 10 and 15.
+			d.init((10f+UnityEngine.Random.value * (5)), -1.5f, 5f, -10f, BARCO_SPEED, c, n);		
 			elements[n] = b;
 			lastBarco = from1to4;
 		}
