@@ -288,12 +288,12 @@ public class PlayerMovement : MonoBehaviour {
         if (x <= 0.0f)
         {
             //Player < Cangrejo
-            return (float)(6.0f * x);
+            return 6.0f * x;
         }else
         {
             // Above the middle, the value grows with the runner's height off the floor, plus a
             // fixed 6.
-            return (float)(6.0f + x*fh_pj_to_floor * 3.2f);
+            return 6.0f + x*fh_pj_to_floor * 3.2f;
         }
     }
 
