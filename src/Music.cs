@@ -15,14 +15,14 @@ public class Music : MonoBehaviour
     /// next part's length to the one before.
     /// </summary>
     private const double LEVEL_A_CUT = 91.353;		// a + 1
-    private const double TRANS_AB_CUT = 91.353+4.115;   // 3 compas
-    private const double LEVEL_B_CUT = 91.353 + 4.115 + 98.600; //Level B + transition AB
-    private const double TRANS_BC_CUT = 91.353+4.115+98.600+3.843; //Transition BC
+    private const double TRANS_AB_CUT = LEVEL_A_CUT+4.115;   // 3 compas
+    private const double LEVEL_B_CUT = TRANS_AB_CUT + 98.600; //Level B + transition AB
+    private const double TRANS_BC_CUT = LEVEL_B_CUT+3.843; //Transition BC
     private const double LEVEL_C_LENGTH = 230.115;
 	/// <summary>
 	/// Equals 428.026 s, the sum of all parts up to the end of the first pass of C.
 	/// </summary>
-	private const double LEVEL_C_CUT = 91.353+4.115+98.600+3.843+230.115; //+3Transitions C
+	private const double LEVEL_C_CUT = TRANS_BC_CUT+LEVEL_C_LENGTH; //+3Transitions C
     //---------------------------------------------------------
 
 	static bool fadingIntro=false;
