@@ -9,7 +9,7 @@ public class AfterMenu : MonoBehaviour {
 	static MenuState state;
 	
 	static buttonScript btnRePlay;
-	static buttonScript btnQuit2;
+	static buttonScript btnQuit;
 	
 	public static MenuState getState()
 	{
@@ -35,7 +35,7 @@ public class AfterMenu : MonoBehaviour {
 	{
 		btnRePlay=(buttonScript) GameObject.Find("buttonRePlay").GetComponent(typeof(buttonScript));
 		
-		btnQuit2=(buttonScript) GameObject.Find("buttonQuit").GetComponent(typeof(buttonScript));
+		btnQuit=(buttonScript) GameObject.Find("buttonQuit").GetComponent(typeof(buttonScript));
 	}
 	
 	public static void reset()
@@ -43,7 +43,7 @@ public class AfterMenu : MonoBehaviour {
 		// The replay button sits above centre at y = 0.5 and quit below it at y = -0.5.
 		btnRePlay.init(new Vector2(0f,0.5f),0,0);
 		
-		btnQuit2.init(new Vector2(0f,-0.5f),3,3);
+		btnQuit.init(new Vector2(0f,-0.5f),3,3);
 		
 		// Hidden buttons become visible on the next Update, as the intro step passes straight to
 		// ready.
@@ -74,7 +74,7 @@ public class AfterMenu : MonoBehaviour {
 
 			// If both buttons report a click in one frame, the later check wins and the action is
 			// back to main menu.
-			if(btnQuit2.hasBeenClicked())
+			if(btnQuit.hasBeenClicked())
 			{
 				close();
 				action=MenuActions.BACK_TO_MAIN_MENU;
@@ -93,6 +93,6 @@ public class AfterMenu : MonoBehaviour {
 	{
 		btnRePlay.setVisible(b);
 
-		btnQuit2.setVisible(b);
+		btnQuit.setVisible(b);
 	}
 }
